@@ -357,6 +357,7 @@ namespace NewsClipping
 
 		private void btnAbout_Click(object sender, System.EventArgs e)
 		{
+			new frmAbout().ShowDialog(this);
 			Process.Start("iexplore", "http://blog.example/author/50042855753");
 		}
 
@@ -420,7 +421,7 @@ namespace NewsClipping
 					}
 					else if (i == 6 && chSub7.Checked)
 					{
-						title = "사회문화";
+						title = "생활문화";
 						url = "http://news.naver.com/main/list.nhn?mode=LSD&mid=sec&sid1=103";
 						bFlag = true;
 					}

@@ -43,5 +43,17 @@ namespace NewsClipping
 			public string url;
 			public string title;
 		}
+		public enum eKIND
+		{
+			naver = 1,
+			nate = 2
+		}
+	}
+	/// <summary>
+	/// Message kinds of Form1.OnShowMessage: DEBUG sets and repaints the status label.
+	/// </summary>
+	public enum eMSG
+	{
+		DEBUG = 2
 	}
 }
