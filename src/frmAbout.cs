@@ -106,7 +106,9 @@ namespace NewsClipping
 
 		private void btnExit_Click(object sender, System.EventArgs e)
 		{
-			// Disposing the dialog closes it and frees its resources in one step.
+			// Closing ends the modal loop, which enables the owner again (Mono leaves it disabled
+			// when the dialog is only disposed); disposing then frees its resources.
+			this.Close();
 			this.Dispose();
 		}
 	}
