@@ -5,7 +5,7 @@
 set -e
 root=$(cd "$(dirname "$0")/.." && pwd)
 out="$root/src/bin/Debug/net48"
-port=${PORTALS_PORT:-8731}
+port=8731
 dotnet build "$root/src/NewsClipping.csproj" -nologo -v q
 mkdir -p "$out/stand-ins" "/Program Files/iSilo/iSiloX"
 ln -sf "$root/stubs/isilox.py" "$out/stand-ins/iSiloXC.exe"
@@ -19,7 +19,7 @@ grep -q 'name="Personal"' "$reg/values.xml" ||
   sed -i 's|</values>|<value name="Personal" type="string">C:\\Documents</value></values>|' "$reg/values.xml"
 python3 "$root/stubs/portals.py" "$port" &
 server=$!
-trap "kill $server" EXIT
+trap "kill $server 2>/dev/null" EXIT
 cd "$out"
 export PATH="$out/stand-ins:$PATH" http_proxy="http://127.0.0.1:$port"
 if [ -n "$DISPLAY" ]; then mono NewsClipping.exe; else xvfb-run -a mono NewsClipping.exe; fi
