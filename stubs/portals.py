@@ -8,7 +8,6 @@ page from them, laid out the way nsNaver and nsNate cut them.
 usage: portals.py PORT"""
 import sys
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
-from urllib.parse import urlsplit, parse_qs
 
 NAVER_SECTIONS = {"105": "IT", "100": "정치", "101": "경제", "102": "사회",
                   "106": "연예", "104": "세계", "103": "생활문화"}
@@ -67,31 +66,21 @@ def nate_article(g, n):
     title, body = article("네이트 " + NATE_GROUPS[g], n)
     return page(filler(10000) + "<div id=\"articleTextBox\"><h4>%s</h4>%s</div>\n" % (title, body))
 
-def answer(url):
-    """The page for a whole URL, or None."""
-    parts = urlsplit(url)
-    query = {k: v[0] for k, v in parse_qs(parts.query).items()}
-    sid = query.get("sid1")
-    if parts.netloc == "news.naver.com" and sid in NAVER_SECTIONS:
-        if parts.path == "/main/list.nhn":
-            return naver_list(sid)
-        aid = query.get("aid", "")
-        if parts.path == "/main/read.nhn" and aid.isdigit() and 1 <= int(aid) <= 20:
-            if url == naver_url(sid, int(aid)):
-                return naver_article(sid, int(aid))
-    if parts.netloc == "newscomm.nate.com":
-        if parts.path == "/etc/history/hisMostHit.asp" and query.get("sec") == "1":
-            return nate_list()
-        for g in range(len(NATE_GROUPS)):
-            for n in range(1, 31):
-                if parts.path == nate_path(g, n):
-                    return nate_article(g, n)
-    return None
+# Every URL the sites answer, with the function that builds its page and its arguments.
+ROUTES = {"http://newscomm.nate.com/etc/history/hisMostHit.asp?sec=1": (nate_list,)}
+for sid in NAVER_SECTIONS:
+    ROUTES["http://news.naver.com/main/list.nhn?mode=LSD&mid=sec&sid1=" + sid] = (naver_list, sid)
+    for n in range(1, 21):
+        ROUTES[naver_url(sid, n)] = (naver_article, sid, n)
+for g in range(len(NATE_GROUPS)):
+    for n in range(1, 31):
+        ROUTES["http://newscomm.nate.com" + nate_path(g, n)] = (nate_article, g, n)
 
 class Handler(BaseHTTPRequestHandler):
     def do_GET(self):
         url = self.path if "://" in self.path else "http://%s%s" % (self.headers.get("Host"), self.path)
-        html = answer(url)
+        route = ROUTES.get(url)
+        html = route[0](*route[1:]) if route else None
         body = (html or "not found\n").encode("utf-8")
         self.send_response(200 if html else 404)
         self.send_header("Content-Type", "text/html; charset=utf-8")

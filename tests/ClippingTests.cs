@@ -85,15 +85,22 @@ namespace NewsClipping.Tests
 			server.Start();
 			new Thread(delegate()
 			{
-				for (int n = 0; n < 2; n++)
+				try
 				{
-					HttpListenerContext context = server.GetContext();
-					string page = context.Request.Url.AbsolutePath == "/naver"
-						? Pad(15000) + "<div id=\"title\">제목</div><p>네이버 본문</p></div>\n//기사 내용 끝"
-						: Pad(10000) + "<div id=\"articleTextBox\">" + nateBody + "</div>";
-					byte[] body = Encoding.UTF8.GetBytes(page);
-					context.Response.OutputStream.Write(body, 0, body.Length);
-					context.Response.Close();
+					for (int n = 0; n < 2; n++)
+					{
+						HttpListenerContext context = server.GetContext();
+						string page = context.Request.Url.AbsolutePath == "/naver"
+							? Pad(15000) + "<div id=\"title\">제목</div><p>네이버 본문</p></div>\n//기사 내용 끝"
+							: Pad(10000) + "<div id=\"articleTextBox\">" + nateBody + "</div>";
+						byte[] body = Encoding.UTF8.GetBytes(page);
+						context.Response.OutputStream.Write(body, 0, body.Length);
+						context.Response.Close();
+					}
+				}
+				catch (Exception)
+				{
+					// The listener was closed before both articles were asked for.
 				}
 			}).Start();
 			try
