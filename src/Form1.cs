@@ -485,8 +485,8 @@ namespace NewsClipping
 
 			// Settings are saved before the form can be disposed on the next line.
 			write_config();
-			// With copying off, the form closes right away; otherwise timer1_Tick closes it after
-			// the copy.
+			// With copying off or 변환안함 checked, the form closes right away; otherwise
+			// timer1_Tick closes it after the copy.
 			if (isilo_copy() == false)
 				this.Dispose();
 		}
@@ -499,7 +499,8 @@ namespace NewsClipping
 		}
 		bool isilo_copy()
 		{
-			if (chiSiloXCopy.Checked == false)
+			// With 변환안함 checked nothing is converted, so there is nothing to wait for.
+			if (chiSiloXCopy.Checked == false || chiSiloNot.Checked)
 				return false;
 			// Ticks every 1000 ms until findfile succeeds.
 			timer1.Start();
@@ -522,6 +523,7 @@ namespace NewsClipping
 				folder += "\\iSilo";
 				def.makedirectory(folder);
 				def.copyfile(folder);
+				regKey.Close();
 			}
 			// The form is disposed once the file is found, whether or not the registry key opened.
 			this.Dispose();
@@ -632,6 +634,8 @@ namespace NewsClipping
 				Stream stream = response.GetResponseStream();
 				StreamReader sr = new StreamReader(stream, enc);
 				string html = sr.ReadToEnd();
+				sr.Close();
+				response.Close();
 				return html;
 			}
 			catch(Exception exp)

@@ -17,21 +17,23 @@ namespace NewsClipping
         }
         /// <summary>
         /// Takes the page HTML and adds exactly 90 entries to m_artitle. Returns false only when a
-        /// marker is missing, and entries added before a later failure stay in the list.
+        /// marker, a link or a title is missing, and entries added before a later failure stay in
+        /// the list.
         /// </summary>
         public bool nate_news_title(string title)
         {
             int i = 0;
             int key = 0;
             string st = null;
-            // The search starts at offset 35000, so a marker earlier in the page is not found.
-            key = title.IndexOf("MostHitDataStart", 35000);
+            // The search starts at offset 35000, so a marker earlier in the page, or in a shorter
+            // page, is not found.
+            key = title.IndexOf("MostHitDataStart", Math.Min(35000, title.Length));
             if (key <= 0)
                 return false;
             title = title.Remove(0, key);
             // This search is relative to the trimmed text, so the end marker must lie at least
             // 15000 characters after the start marker.
-            key = title.IndexOf("MostHitDataEnd", 15000);
+            key = title.IndexOf("MostHitDataEnd", Math.Min(15000, title.Length));
             if (key <= 0)
                 return false;
             title = title.Remove(key, title.Length - key);
@@ -42,9 +44,13 @@ namespace NewsClipping
             for (i = 0; i < 90; i++)
             {
                 key = title.IndexOf("href=", 0);
+                if (key < 0)
+                    return false;
                 title = title.Remove(0, key + 6);
 
                 key = title.IndexOf("title", 0);
+                if (key < 0)
+                    return false;
                 st = title.Substring(0, key);
                 // When another href comes before the next "title", the link is taken from that
                 // last href instead.
@@ -93,7 +99,8 @@ namespace NewsClipping
             return true;
         }
         /// <summary>
-        /// Only Nate entries are fetched. Failed downloads (null) are skipped without a message.
+        /// Only Nate entries are fetched. Failed downloads (null) and pages without the article
+        /// marker are skipped without a message.
         /// </summary>
         public void nate_news_contents()
         {
@@ -114,18 +121,23 @@ namespace NewsClipping
                     continue;
                 }
 
-                key = html.IndexOf("articleTextBox", 10000);
+                // A page without the article marker past offset 10000 is skipped like a failed
+                // download.
+                key = html.IndexOf("articleTextBox", Math.Min(10000, html.Length));
+                if (key < 0)
+                    continue;
                 key = html.IndexOf(">", key);
                 // The closing div is searched from at least 100 characters past the opening tag.
                 i = html.IndexOf("/div>", key + 100);
                 html = html.Substring(key + 1, i + 4 - key);
 
-                // Only the first table in the extracted block is removed.
+                // Only the first table in the extracted block is removed, and only when it is closed.
                 key = html.IndexOf("<table", 0);
                 if (key > 0)
                 {
                     i = html.IndexOf("/table>", key + 30);
-                    html = html.Remove(key, i + 7 - key);
+                    if (i > 0)
+                        html = html.Remove(key, i + 7 - key);
                 }
 
                 nsDef.stContents stcont = new nsDef.stContents();

@@ -18,7 +18,7 @@ namespace NewsClipping
         }
         /// <summary>
         /// subkind labels all 20 entries taken from this page. Returns false when the list marker
-        /// is not found twice.
+        /// is not found twice or the list holds fewer than 20 entries.
         /// </summary>
         public bool naver_news_title(string subkind, string title)
         {
@@ -26,13 +26,13 @@ namespace NewsClipping
             int key = 0;
             string st = null;
 
-            key = title.IndexOf("전체기사 리스트", 10000);
+            key = title.IndexOf("전체기사 리스트", Math.Min(10000, title.Length));
             if (key <= 0)
                 return false;
             title = title.Remove(0, key);
             // The second occurrence is searched at least 7000 characters past the first, and it
             // ends the list text.
-            key = title.IndexOf("전체기사 리스트", 7000);
+            key = title.IndexOf("전체기사 리스트", Math.Min(7000, title.Length));
             if (key <= 0)
                 return false;
             title = title.Remove(key, title.Length - key);
@@ -43,6 +43,8 @@ namespace NewsClipping
             for (i = 0; i < 20; i++)
             {
                 key = title.IndexOf("<dt>", 0);
+                if (key < 0)
+                    return false;
                 title = title.Remove(0, key);
 
                 key = title.IndexOf("href=", 0);
@@ -94,7 +96,7 @@ namespace NewsClipping
 
                 // Text after this marker is cut off first, so the LastIndexOf below only sees the
                 // part before it.
-                key = html.IndexOf("//기사 내용", 15000);
+                key = html.IndexOf("//기사 내용", Math.Min(15000, html.Length));
                 if (key > 0)
                     html = html.Remove(key, html.Length - key);
 

@@ -16,10 +16,10 @@ namespace NewsClipping.Tests
 			return new string(' ', length);
 		}
 
-		static string NaverList(bool endMarker)
+		static string NaverList(int entries, bool endMarker)
 		{
 			StringBuilder page = new StringBuilder(Pad(10000) + "전체기사 리스트");
-			for (int n = 0; n < 20; n++)
+			for (int n = 0; n < entries; n++)
 				page.Append("<dt><a href=\"http://news.naver.com/read?aid=" + n + "\">네이버 기사 " + n + "</a></dt>\n");
 			return page + Pad(7000) + (endMarker ? "전체기사 리스트" : "");
 		}
@@ -42,7 +42,7 @@ namespace NewsClipping.Tests
 		{
 			using (Form1 form = new Form1())
 			{
-				Assert.True(new nsNaver(form).naver_news_title("IT", NaverList(true)));
+				Assert.True(new nsNaver(form).naver_news_title("IT", NaverList(20, true)));
 				Assert.Equal(20, form.m_artitle.Count);
 				Assert.Equal("http://news.naver.com/read?aid=19", Title(form, 19).url);
 				Assert.Equal("네이버 기사 19", Title(form, 19).title);
@@ -62,13 +62,24 @@ namespace NewsClipping.Tests
 		}
 
 		[Fact]
-		public void AMissingEndMarkerFailsTheTitles()
+		public void ShortOrIncompleteListsFailTheTitles()
 		{
 			using (Form1 form = new Form1())
 			{
-				Assert.False(new nsNaver(form).naver_news_title("IT", NaverList(false)));
+				Assert.False(new nsNaver(form).naver_news_title("IT", NaverList(20, false)));
 				Assert.False(new nsNate(form).nate_news_title(NateList(false)));
 				Assert.Empty(form.m_artitle);
+				// A page too short for the first search, then one too short after the first marker.
+				foreach (string page in new string[] { "<html>짧은 페이지</html>", Pad(35000) + "MostHitDataStart 전체기사 리스트" })
+				{
+					Assert.False(new nsNaver(form).naver_news_title("IT", page));
+					Assert.False(new nsNate(form).nate_news_title(page));
+				}
+				Assert.False(new nsNaver(form).naver_news_title("IT", NaverList(19, true)));
+				// The last of the 90 entries lacks its link, then its title.
+				Assert.False(new nsNate(form).nate_news_title(NateList(true).Replace("href=\"http://news.nate.com/view/89\"", "")));
+				Assert.False(new nsNate(form).nate_news_title(NateList(true).Replace("title=\"네이트 기사 89\"", "")));
+				Assert.Equal(19 + 89 + 89, form.m_artitle.Count);
 			}
 		}
 
@@ -76,6 +87,7 @@ namespace NewsClipping.Tests
 		public void ContentsAreCutFromArticlesServedOnLoopback()
 		{
 			string nateBody = "<p>" + new string('본', 120) + "</p>";
+			string table = "<table><tr><td>" + new string('표', 40) + "</td></tr>";
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			string site = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
@@ -87,12 +99,15 @@ namespace NewsClipping.Tests
 			{
 				try
 				{
-					for (int n = 0; n < 2; n++)
+					for (int n = 0; n < 5; n++)
 					{
 						HttpListenerContext context = server.GetContext();
-						string page = context.Request.Url.AbsolutePath == "/naver"
+						string path = context.Request.Url.AbsolutePath;
+						string page = path == "/naver"
 							? Pad(15000) + "<div id=\"title\">제목</div><p>네이버 본문</p></div>\n//기사 내용 끝"
-							: Pad(10000) + "<div id=\"articleTextBox\">" + nateBody + "</div>";
+							: path == "/naver-short" ? "<div id=\"title\">제목</div><p>짧은 본문</p></div>"
+							: path == "/nate-short" ? "<html>기사 없음</html>"
+							: Pad(10000) + "<div id=\"articleTextBox\">" + nateBody + (path == "/nate-table" ? table : "") + "</div>";
 						byte[] body = Encoding.UTF8.GetBytes(page);
 						context.Response.OutputStream.Write(body, 0, body.Length);
 						context.Response.Close();
@@ -113,16 +128,23 @@ namespace NewsClipping.Tests
 					title.title = "네이버 기사";
 					title.url = site + "naver";
 					form.m_artitle.Add(title);
+					title.url = site + "naver-short";
+					form.m_artitle.Add(title);
 					new nsNaver(form).naver_news_contents();
 
 					title.kind = 2;
-					title.url = site + "nate";
-					form.m_artitle.Add(title);
+					foreach (string path in new string[] { "nate", "nate-short", "nate-table" })
+					{
+						title.url = site + path;
+						form.m_artitle.Add(title);
+					}
 					new nsNate(form).nate_news_contents();
 
-					Assert.Equal(2, form.m_arContents.Count);
+					Assert.Equal(4, form.m_arContents.Count);
 					Assert.Equal("<p>네이버 본문</p>", ((nsDef.stContents)form.m_arContents[0]).contents);
-					Assert.Equal(nateBody + "</div>", ((nsDef.stContents)form.m_arContents[1]).contents);
+					Assert.Equal("<p>짧은 본문</p>", ((nsDef.stContents)form.m_arContents[1]).contents);
+					Assert.Equal(nateBody + "</div>", ((nsDef.stContents)form.m_arContents[2]).contents);
+					Assert.Equal(nateBody + table + "</div>", ((nsDef.stContents)form.m_arContents[3]).contents);
 				}
 			}
 			finally

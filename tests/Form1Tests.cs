@@ -85,7 +85,8 @@ namespace NewsClipping.Tests
 		public void TickCopiesTheConvertedFileThenCloses()
 		{
 			string pdb = @"C:\NewsClipping\NewsClipping.pdb";
-			RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders");
+			string shellFolders = @"Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders";
+			RegistryKey key = Registry.CurrentUser.CreateSubKey(shellFolders);
 			object saved = key.GetValue("Personal");
 			key.SetValue("Personal", @"C:\TestDocuments");
 			try
@@ -105,6 +106,8 @@ namespace NewsClipping.Tests
 			}
 			finally
 			{
+				// Mono drops every open key of a path when the program closes its own.
+				key = Registry.CurrentUser.CreateSubKey(shellFolders);
 				if (saved == null)
 					key.DeleteValue("Personal");
 				else
