@@ -115,7 +115,7 @@ namespace NewsClipping.Tests
 				}
 				catch (Exception)
 				{
-					// The listener was closed before both articles were asked for.
+					// The listener was closed before every article was asked for.
 				}
 			}).Start();
 			try
