@@ -65,7 +65,7 @@ namespace NewsClipping
 
                 key = st.LastIndexOf("\"");
                 if (key > 0)
-                    st = st.Substring(0, st.Length - (st.Length - key));
+                    st = st.Substring(0, key);
                 key = st.IndexOf("news.nate.com", 0);
                 // Drops the first 20 characters when the domain appears inside the link, leaving a
                 // path that is appended to the base URL below.
@@ -92,7 +92,7 @@ namespace NewsClipping
                 m_frm.m_artitle.Add(stitle);
 
                 m_frm.OnShowMessage((int)eMSG.DEBUG, @"[제목] " + st);
-                System.Diagnostics.Debug.WriteLine((i).ToString() + ": " + stitle.url);
+                System.Diagnostics.Debug.WriteLine(i.ToString() + ": " + stitle.url);
 
             }
 

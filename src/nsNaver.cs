@@ -67,8 +67,8 @@ namespace NewsClipping
                 m_frm.m_artitle.Add(stitle);
 
                 m_frm.OnShowMessage((int)eMSG.DEBUG, @"[제목] " + st);
-                System.Diagnostics.Debug.WriteLine((i).ToString() + ": " + stitle.url);
-                System.Diagnostics.Debug.WriteLine((i).ToString() + ":    " + stitle.title);
+                System.Diagnostics.Debug.WriteLine(i.ToString() + ": " + stitle.url);
+                System.Diagnostics.Debug.WriteLine(i.ToString() + ":    " + stitle.title);
                 
 
             }

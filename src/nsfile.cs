@@ -87,8 +87,7 @@ namespace NewsClipping
     }
     public void makedirectory(string targetpath)
     {
-        DirectoryInfo di = Directory.CreateDirectory((string)targetpath);
-      
+        Directory.CreateDirectory(targetpath);
     }
     /// <summary>
     /// Copies NewsClipping.pdb from the root into targetpath, overwriting any copy already there.
