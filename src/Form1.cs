@@ -670,14 +670,14 @@ namespace NewsClipping
 				// naver/2 and nate/0 through nate/1.
 				if (pkind != cont.kind)
 				{
-					if (cont.kind == 1)
+					if (cont.kind == (int)nsDef.eKIND.naver)
 					{
 						subnum = 0;
 						strram = "naver";
 						if (def.appendfile(0, "index.htm", "[Naver]<br>") != null)
 							return;
 					}
-					else if (cont.kind == 2)
+					else if (cont.kind == (int)nsDef.eKIND.nate)
 					{
 						subnum = 0;
 						strram = "nate";
@@ -716,7 +716,7 @@ namespace NewsClipping
 			lblstate.Text = msg;
 			if (kind == 1)
 				MessageBox.Show(msg);
-			else if (kind == 2)
+			else if (kind == (int)eMSG.DEBUG)
 			{
 				lblstate.Text = msg;
 				this.lblstate.Refresh();

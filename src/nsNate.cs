@@ -170,12 +170,12 @@ namespace NewsClipping
 
                 // A fresh header overwrites any file of the same number from an earlier run.
                 html = "<html><head><meta http-equiv='Content-Type' content='text/html; charset=utf-8'></head><body>";
-                if (nsfile.writefile(2, i.ToString() + ".htm", html) != null)
+                if (nsfile.writefile((int)nsDef.eKIND.nate, i.ToString() + ".htm", html) != null)
                     return;
-                if (nsfile.appendfile(2, i.ToString() + ".htm", contents.contents) != null)
+                if (nsfile.appendfile((int)nsDef.eKIND.nate, i.ToString() + ".htm", contents.contents) != null)
                     return;
                 html = "</body></html>";
-                if (nsfile.appendfile(2, i.ToString() + ".htm", html) != null)
+                if (nsfile.appendfile((int)nsDef.eKIND.nate, i.ToString() + ".htm", html) != null)
                     return;
 
                 m_frm.OnShowMessage((int)eMSG.DEBUG, @"[파일생성] " + i.ToString() + ".htm");

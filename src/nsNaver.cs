@@ -142,15 +142,15 @@ namespace NewsClipping
                     continue;
 
                 html = "<html><head><meta http-equiv='Content-Type' content='text/html; charset=utf-8'></head><body>";
-                if (nsfile.writefile(1, i.ToString() + ".htm", html) != null)
+                if (nsfile.writefile((int)nsDef.eKIND.naver, i.ToString() + ".htm", html) != null)
                     return;
                 html = "<h1>" + contents.title + "</h1><br><br>";
-                if (nsfile.appendfile(1, i.ToString() + ".htm", html) != null)
+                if (nsfile.appendfile((int)nsDef.eKIND.naver, i.ToString() + ".htm", html) != null)
                     return;
-                if (nsfile.appendfile(1, i.ToString() + ".htm", contents.contents) != null)
+                if (nsfile.appendfile((int)nsDef.eKIND.naver, i.ToString() + ".htm", contents.contents) != null)
                     return;
                 html = "</body></html>";
-                if (nsfile.appendfile(1, i.ToString() + ".htm", html) != null)
+                if (nsfile.appendfile((int)nsDef.eKIND.naver, i.ToString() + ".htm", html) != null)
                     return;
 
                 m_frm.OnShowMessage((int)eMSG.DEBUG, @"[파일생성] " + i.ToString() + ".htm");

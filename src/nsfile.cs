@@ -25,9 +25,9 @@ namespace NewsClipping
             string nsclipping = @"C:\NewsClipping";
             if(!Directory.Exists(nsclipping))
                 Directory.CreateDirectory(nsclipping);
-            if(kind == 1)
+            if(kind == (int)nsDef.eKIND.naver)
                 newspath = nsclipping + @"\naver";
-            else if(kind == 2)
+            else if(kind == (int)nsDef.eKIND.nate)
                 newspath = nsclipping + @"\nate";
             else
                 newspath = nsclipping;
@@ -62,9 +62,9 @@ namespace NewsClipping
         {
             string newspath = null;
             string nsclipping = @"C:\NewsClipping";
-            if(kind == 1)
+            if(kind == (int)nsDef.eKIND.naver)
                 newspath = nsclipping + @"\naver";
-            else if (kind == 2)
+            else if (kind == (int)nsDef.eKIND.nate)
                 newspath = nsclipping + @"\nate";
             else
                 newspath = nsclipping;
