@@ -509,8 +509,8 @@ namespace NewsClipping
 
 		private void timer1_Tick(object sender, System.EventArgs e)
 		{
-			nsFile def = new nsFile();
-			if (!def.findfile())
+			nsFile nsfile = new nsFile();
+			if (!nsfile.findfile())
 				return;
 
 			string folder = null;
@@ -521,8 +521,8 @@ namespace NewsClipping
 				// The Shell Folders "Personal" value holds the user's documents folder path.
 				folder = regKey.GetValue("Personal", "").ToString().Trim();
 				folder += "\\iSilo";
-				def.makedirectory(folder);
-				def.copyfile(folder);
+				nsfile.makedirectory(folder);
+				nsfile.copyfile(folder);
 				regKey.Close();
 			}
 			// The form is disposed once the file is found, whether or not the registry key opened.
@@ -650,17 +650,17 @@ namespace NewsClipping
 		{
 			int pkind = 0;
 			int subnum = 0;
-			string strram = null;
+			string portal = null;
 			string str = null;
 			string subkind = null;
 
-			nsFile def = new nsFile();
-			def.deletefile();
+			nsFile nsfile = new nsFile();
+			nsfile.deletefile();
 
 
 			str = "<html><head><meta http-equiv='Content-Type' content='text/html; charset=utf-8'></head><body>";
 			// A non-null result from writefile or appendfile stops writing the index.
-			if (def.writefile(0, "index.htm", str) != null)
+			if (nsfile.writefile(0, "index.htm", str) != null)
 				return;
 		
 			foreach(nsDef.stContents cont in m_arContents)
@@ -673,15 +673,15 @@ namespace NewsClipping
 					if (cont.kind == (int)nsDef.eKIND.naver)
 					{
 						subnum = 0;
-						strram = "naver";
-						if (def.appendfile(0, "index.htm", "[Naver]<br>") != null)
+						portal = "naver";
+						if (nsfile.appendfile(0, "index.htm", "[Naver]<br>") != null)
 							return;
 					}
 					else if (cont.kind == (int)nsDef.eKIND.nate)
 					{
 						subnum = 0;
-						strram = "nate";
-						if (def.appendfile(0, "index.htm", "<br><br>[Nate]<br>") != null)
+						portal = "nate";
+						if (nsfile.appendfile(0, "index.htm", "<br><br>[Nate]<br>") != null)
 							return;
 					}
 					pkind = cont.kind;
@@ -691,17 +691,17 @@ namespace NewsClipping
 				if (subkind != cont.subkind)
 				{
 					subkind = cont.subkind;
-					if (def.appendfile(0, "index.htm", "[" + cont.subkind + "]<br>") != null)
+					if (nsfile.appendfile(0, "index.htm", "[" + cont.subkind + "]<br>") != null)
 						return;
 				}
 
-				str = "<a href=./" + strram + "/" + subnum + ".htm>" + cont.title + "</a><br>";
-				if (def.appendfile(0, "index.htm", str) != null)
+				str = "<a href=./" + portal + "/" + subnum + ".htm>" + cont.title + "</a><br>";
+				if (nsfile.appendfile(0, "index.htm", str) != null)
 					return;
 				subnum++;
 			}
 			str = "</body></html>";
-			if (def.appendfile(0, "index.htm", str) != null)
+			if (nsfile.appendfile(0, "index.htm", str) != null)
 				return;
 			
 			return;
