@@ -20,47 +20,47 @@ namespace NewsClipping
         /// marker, a link or a title is missing, and entries added before a later failure stay in
         /// the list.
         /// </summary>
-        public bool nate_news_title(string title)
+        public bool nate_news_title(string html)
         {
             int i = 0;
             int key = 0;
             string st = null;
             // The search starts at offset 35000, so a marker earlier in the page, or in a shorter
             // page, is not found.
-            key = title.IndexOf("MostHitDataStart", Math.Min(35000, title.Length));
+            key = html.IndexOf("MostHitDataStart", Math.Min(35000, html.Length));
             if (key <= 0)
                 return false;
-            title = title.Remove(0, key);
+            html = html.Remove(0, key);
             // This search is relative to the trimmed text, so the end marker must lie at least
             // 15000 characters after the start marker.
-            key = title.IndexOf("MostHitDataEnd", Math.Min(15000, title.Length));
+            key = html.IndexOf("MostHitDataEnd", Math.Min(15000, html.Length));
             if (key <= 0)
                 return false;
-            title = title.Remove(key, title.Length - key);
+            html = html.Remove(key, html.Length - key);
 
             if (key <= 0)
                 return false;
 
             for (i = 0; i < 90; i++)
             {
-                key = title.IndexOf("href=", 0);
+                key = html.IndexOf("href=", 0);
                 if (key < 0)
                     return false;
-                title = title.Remove(0, key + 6);
+                html = html.Remove(0, key + 6);
 
-                key = title.IndexOf("title", 0);
+                key = html.IndexOf("title", 0);
                 if (key < 0)
                     return false;
-                st = title.Substring(0, key);
+                st = html.Substring(0, key);
                 // When another href comes before the next "title", the link is taken from that
                 // last href instead.
                 key = st.LastIndexOf("href=");
 
                 if (key > 0)
                 {
-                    title = title.Remove(0, key+6);
-                    key = title.IndexOf("title", 0);
-                    st = title.Substring(0, key);
+                    html = html.Remove(0, key+6);
+                    key = html.IndexOf("title", 0);
+                    st = html.Substring(0, key);
                 }
 
                 key = st.LastIndexOf("\"");
@@ -82,12 +82,12 @@ namespace NewsClipping
                 else
                     stitle.subkind = "종합";
                 stitle.url = "http://newscomm.nate.com" + st;
-                title = title.Remove(0, st.Length);
+                html = html.Remove(0, st.Length);
 
-                key = title.IndexOf("title", 0);
-                title = title.Remove(0, key + 7);
-                key = title.IndexOf(">", 5);
-                st = title.Substring(0, key - 1);
+                key = html.IndexOf("title", 0);
+                html = html.Remove(0, key + 7);
+                key = html.IndexOf(">", 5);
+                st = html.Substring(0, key - 1);
                 stitle.title = st;
                 m_frm.m_artitle.Add(stitle);
 

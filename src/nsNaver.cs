@@ -20,48 +20,48 @@ namespace NewsClipping
         /// subkind labels all 20 entries taken from this page. Returns false when the list marker
         /// is not found twice or the list holds fewer than 20 entries.
         /// </summary>
-        public bool naver_news_title(string subkind, string title)
+        public bool naver_news_title(string subkind, string html)
         {
             int i = 0;
             int key = 0;
             string st = null;
 
-            key = title.IndexOf("전체기사 리스트", Math.Min(10000, title.Length));
+            key = html.IndexOf("전체기사 리스트", Math.Min(10000, html.Length));
             if (key <= 0)
                 return false;
-            title = title.Remove(0, key);
+            html = html.Remove(0, key);
             // The second occurrence is searched at least 7000 characters past the first, and it
             // ends the list text.
-            key = title.IndexOf("전체기사 리스트", Math.Min(7000, title.Length));
+            key = html.IndexOf("전체기사 리스트", Math.Min(7000, html.Length));
             if (key <= 0)
                 return false;
-            title = title.Remove(key, title.Length - key);
+            html = html.Remove(key, html.Length - key);
 
             if (key <= 0)
                 return false;
 
             for (i = 0; i < 20; i++)
             {
-                key = title.IndexOf("<dt>", 0);
+                key = html.IndexOf("<dt>", 0);
                 if (key < 0)
                     return false;
-                title = title.Remove(0, key);
+                html = html.Remove(0, key);
 
-                key = title.IndexOf("href=", 0);
-                title = title.Remove(0, key + 6);
-                key = title.IndexOf(">", 0);
+                key = html.IndexOf("href=", 0);
+                html = html.Remove(0, key + 6);
+                key = html.IndexOf(">", 0);
                 // key - 1 drops the closing quote of the href value.
-                st = title.Substring(0, key - 1);
+                st = html.Substring(0, key - 1);
 
                 nsDef.stTitle stitle = new nsDef.stTitle();
                 stitle.kind = (int)nsDef.eKIND.naver;
                 stitle.url = st;
-                title = title.Remove(0, st.Length);
+                html = html.Remove(0, st.Length);
 
-                key = title.IndexOf("</a>", 5);
+                key = html.IndexOf("</a>", 5);
                 // Skips two leading characters after the URL so the title starts after the quote
                 // and the bracket.
-                st = title.Substring(2, key - 2);
+                st = html.Substring(2, key - 2);
                 stitle.title = st;
                 stitle.subkind = subkind;
                 m_frm.m_artitle.Add(stitle);
